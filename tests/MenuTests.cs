@@ -129,28 +129,35 @@ public class MenuTests : SceneTest
     public void HoldingAnArrowRepeatsFasterEachTime()
     {
         ToQuickGameMenu();
-        // Waits of 0.3, 0.25, 0.2 s: four steps in one second.
-        Run("hold P1TeamDown 1");
-        Assert.Equal("home15", Sprite("P1MenuJersey"));
-        // A steady 0.3 s wait would give six steps in two seconds; the wait shrinking to 0.15 s gives nine.
+        // A steady 0.3 s wait would give six steps in two seconds; the wait shrinking by 0.05 s
+        // down to 0.15 s gives nine.
+        Run("hold P1TeamDown 2");
+        Assert.Equal("home20", Sprite("P1MenuJersey"));
+        Run("hold P1TeamUp 2");
+        Assert.Equal("home11", Sprite("P1MenuJersey"));
         Run("hold P2TeamUp 2");
         Assert.Equal("road16", Sprite("P2MenuJersey"));
+        Run("hold P2TeamDown 2");
+        Assert.Equal("road25", Sprite("P2MenuJersey"));
     }
 
     [Fact]
-    public void OneHeldArrowPerSide()
+    public void WhileOneArrowIsHeldTheSidesOtherArrowIsIgnored()
     {
         ToQuickGameMenu();
-        Touch held = TouchOn("P1TeamUp", 0, TouchPhase.Began);
-        Program.Frame(held);
-        held.phase = TouchPhase.Stationary;
-        Program.Frame(held, TouchOn("P1TeamDown", 1, TouchPhase.Began), TouchOn("P2TeamDown", 2, TouchPhase.Began));
-        Assert.Equal("home10", Sprite("P1MenuJersey"));
-        Assert.Equal("road26", Sprite("P2MenuJersey"));
-        held.phase = TouchPhase.Ended;
-        Program.Frame(held);
+        foreach ((string held, string other, string display) in new[] { ("P1TeamUp", "P1TeamDown", "P1MenuJersey"), ("P1TeamDown", "P1TeamUp", "P1MenuJersey"), ("P2TeamUp", "P2TeamDown", "P2MenuJersey"), ("P2TeamDown", "P2TeamUp", "P2MenuJersey") })
+        {
+            Touch finger = TouchOn(held, 0, TouchPhase.Began);
+            Program.Frame(finger);
+            string shown = Sprite(display);
+            finger.phase = TouchPhase.Stationary;
+            Program.Frame(finger, TouchOn(other, 1, TouchPhase.Began));
+            Assert.Equal(shown, Sprite(display));
+            finger.phase = TouchPhase.Ended;
+            Program.Frame(finger);
+        }
         Run("tap P1TeamDown");
-        Assert.Equal("home11", Sprite("P1MenuJersey"));
+        Assert.Equal("home12", Sprite("P1MenuJersey"));
     }
 
     [Fact]
