@@ -281,6 +281,9 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>
+    /// The example's frame and physics step lengths.
+    /// </summary>
     public static class Time
     {
         public static float deltaTime = 0.05f;
