@@ -238,12 +238,14 @@ public class Intro : MonoBehaviour
     /// </summary>
     private void CustomApplicationQuit()
     {
-		// The using block disposes the Java class reference when done.
+		// The using blocks dispose the Java class and activity references when done.
 		using(AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 		{
-			gm.onlineMaster.googleAnalytics.StartSession ();
-			AndroidJavaObject obj_Activity = cls_UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
-			obj_Activity.Call<bool>("moveTaskToBack", true);
+			gm.onlineMaster.googleAnalytics.StopSession ();
+			using(AndroidJavaObject obj_Activity = cls_UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
+			{
+				obj_Activity.Call<bool>("moveTaskToBack", true);
+			}
 		}
     }
 

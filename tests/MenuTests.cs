@@ -71,7 +71,7 @@ public class MenuTests : SceneTest
         Run("tap DontQuit");
         Assert.False(Shown("ReallyQuit"));
         Assert.True(Shown("IntroMainMenu"));
-        Assert.Equal("sound sfx6\nsound sfx5\nanalytics session started\nandroid moveTaskToBack True\n", Run("tap QuitBtn", "tap YesQuit"));
+        Assert.Equal("sound sfx6\nsound sfx5\nanalytics session stopped\nandroid moveTaskToBack True\n", Run("tap QuitBtn", "tap YesQuit"));
     }
 
     [Fact]
