@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 13 to 18: the ball's rules on the single-player court, and on the multiplayer court (mp).
+/// The ball's rules on the single-player court, and on the multiplayer court (mp).
 /// </summary>
 public class CourtTests : SceneTest
 {

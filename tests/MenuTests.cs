@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 1 to 12: the title screen, the main menu and the quick-game menu.
+/// The title screen, the main menu and the quick-game menu.
 /// </summary>
 public class MenuTests : SceneTest
 {
